@@ -11,7 +11,7 @@ namespace KGeRecarBD
     [ComVisible(true)]
     public interface IKGeRecar
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
 
@@ -39,8 +39,8 @@ namespace KGeRecarBD
         private object g_data_out;
         private string g_Txterror;
 
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
 
         public KGeRecar()
         {
@@ -49,19 +49,19 @@ namespace KGeRecarBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
 
-            com = new ServiceWrapper<IKGeRecarWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<IKGeRecarWCF>(host, port).Channel;
 
         }
 
