@@ -115,7 +115,7 @@ namespace KGeRecarBD
             if (Params is System.DBNull) { Params = ""; }
             Object[] ArrParams;
 
-            if (Params is Object[] && !(Params is System.DBNull))
+            if (Params is Object[])
             {
                 ArrParams = (Object[])Params;
             }
@@ -468,9 +468,7 @@ namespace KGeRecarBD
             try
             {
                 Object[] _pDataIN = (Object[])pDataIN;
-                int _result = com.GenerarRMT( _pDataIN );
-
-                return _result;
+                return com.GenerarRMT(_pDataIN);
             }
 
             catch (FaultException ex)
